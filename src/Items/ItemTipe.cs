@@ -1,0 +1,11 @@
+namespace Items
+{
+    public enum ItemTipe
+    {
+        Meat,
+        Dagger,
+        Hammer,
+        Axe,
+        Spear
+    }
+}
