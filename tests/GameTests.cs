@@ -66,6 +66,7 @@ public class GameTests
         Run("give Spear 1", "give Axe 1", "give Hammer 1", "give Dagger 1", "give Meat 3", "bag", "select Meat");
         Assert.EndsWith("panel open Meat '3' 40.00,-80.00 Dagger '' 130.00,-80.00 Hammer '' 220.00,-80.00 Axe '' 310.00,-80.00"
             + " Spear '' 40.00,-180.00 use hidden", scene.Run("bag"));
+        Assert.Contains("bag Meat 3 Dagger 1 Hammer 1 Axe 1 Spear 1 panel open", scene.Run("use"));
         Assert.Contains("panel closed", scene.Run("close"));
     }
 
@@ -84,10 +85,8 @@ public class GameTests
     [Fact]
     public void UsingMeatFeedsWithinRangeAndWeaponsAreEquipped()
     {
-        Run("give Meat 3", "bag", "use");
-        Assert.True(scene.bagUI.gameObject.activeSelf);
-        Run("select Meat");
-        Assert.Contains("health 70.00 satiety 0.80 weapon none bag Meat 2", scene.Run("use"));
+        Run("give Meat 3", "bag", "select Meat");
+        Assert.Contains("health 70.00 satiety 0.80 weapon none bag Meat 2 Dagger 0 Hammer 0 Axe 0 Spear 0 panel closed", scene.Run("use"));
         Run("bag", "select Meat", "use", "bag", "select Meat");
         Assert.Contains("health 100.00 satiety 1.00 weapon none bag Meat 0", scene.Run("use"));
         foreach (string weapon in new[] { "Dagger", "Hammer", "Axe", "Spear" })
@@ -119,7 +118,7 @@ public class GameTests
         Run("tick 1");
         Assert.Contains("food none health 50.00 satiety 0.20 weapon none bag Meat 1 ", scene.Run("touch"));
         Assert.False(scene.food.Eat());
-        scene.player.gameObject.SendMessage("OnTriggerEnter", scene.food.trigger);
+        Assert.False(scene.food.trigger.enabled);
         Assert.Contains("food none", scene.Run("tick 249"));
         Assert.Contains("food shown", scene.Run("tick 3"));
         scene.food.spawnable = false;
