@@ -84,9 +84,13 @@ namespace UnityEngine
         // Calls the named method, private or public, on each component that has it.
         public void SendMessage(string methodName, object value = null)
         {
+            if (destroyed)
+            {
+                return;
+            }
             foreach (Component c in components.ToArray())
             {
-                MethodInfo m = destroyed ? null : c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                MethodInfo m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 if (m != null)
                 {
                     m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
