@@ -104,7 +104,7 @@ public class GameTests
         Assert.Equal(new Vector3(10, 1, 0), scene.food.model.transform.position);
         Assert.Contains("food shown 20.00", scene.Run("tick 50"));
         string[] expected = { "shown 20.40", "hidden 20.40", "hidden 20.40", "shown 20.80" };
-        float[] xs = { 49, 51, 49, 48 };
+        int[] xs = { 49, 51, 49, 48 };
         for (int i = 0; i < 4; i++)
         {
             Run("walk " + xs[i] + " 0 99");
