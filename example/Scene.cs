@@ -176,12 +176,13 @@ public class Scene
         {
             line += " " + type + " " + player.bag.GetItemCount(type);
         }
-        line += bagUI.gameObject.activeSelf ? " panel open" : " panel closed";
-        foreach (BagUIItem slot in bagUI.gameObject.activeSelf ? Slots() : new List<BagUIItem>())
+        bool open = bagUI.gameObject.activeSelf;
+        line += open ? " panel open" : " panel closed";
+        foreach (BagUIItem slot in open ? Slots() : new List<BagUIItem>())
         {
             Vector2 p = slot.GetComponent<RectTransform>().anchoredPosition;
             line += $" {slot.type} '{slot.countLabel.text}' {F(p.x)},{F(p.y)}" + (slot.background.color.g == 1 ? "*" : "");
         }
-        return line + " use " + (bagUI.gameObject.activeSelf && bagUI.usingButton.activeSelf ? "shown" : "hidden");
+        return line + " use " + (open && bagUI.usingButton.activeSelf ? "shown" : "hidden");
     }
 }
