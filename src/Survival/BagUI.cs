@@ -57,7 +57,7 @@ namespace Survival
             {
                 if (dictionary.ContainsKey(p.Key) && dictionary[p.Key] > 0)
                 {
-                    GameObject prefab = (GameObject)Instantiate(p.Value);
+                    GameObject prefab = Instantiate(p.Value);
                     RectTransform rt = prefab.GetComponent<RectTransform>();
                     rt.parent = BagItems;
                     rt.localScale = Vector3.one;

@@ -74,7 +74,7 @@ namespace Survival
                     {
                         // Random.Range with ints excludes the upper bound, so every prefab index
                         // can be picked; an empty array throws here.
-                        model = (GameObject)Instantiate(modelPrefabs[Random.Range(0,modelPrefabs.Length)]);
+                        model = Instantiate(modelPrefabs[Random.Range(0,modelPrefabs.Length)]);
                         model.transform.parent = this.transform;
                         model.transform.localPosition = modelPos;
                         model.transform.localRotation = Quaternion.identity;

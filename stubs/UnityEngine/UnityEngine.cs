@@ -14,10 +14,10 @@ namespace UnityEngine
 
         // Clones the object with its children and components, points references inside the clone
         // at the clone's own parts, then sends Awake and Start to the clone.
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            GameObject copy = ((GameObject)original).Copy(map);
+            GameObject copy = (original as GameObject).Copy(map);
             foreach (Object part in map.Values)
             {
                 foreach (FieldInfo field in part.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
@@ -31,7 +31,7 @@ namespace UnityEngine
             }
             copy.Broadcast("Awake");
             copy.Broadcast("Start");
-            return copy;
+            return (T)(Object)copy;
         }
 
         public static void Destroy(Object obj)
