@@ -57,15 +57,15 @@ namespace Survival
             {
                 if (dictionary.ContainsKey(p.Key) && dictionary[p.Key] > 0)
                 {
-                    GameObject prefab = Instantiate(p.Value);
-                    RectTransform rt = prefab.GetComponent<RectTransform>();
+                    GameObject slot = Instantiate(p.Value);
+                    RectTransform rt = slot.GetComponent<RectTransform>();
                     rt.parent = BagItems;
                     rt.localScale = Vector3.one;
                     // Four columns, 90 apart, and rows 100 apart; for example the fifth slot (c=4)
                     // lands at (40, -180).
                     rt.anchoredPosition = new Vector2(40 + 90 * (c % 4), -80 - 100 * (c / 4));
                     c++;
-                    BagUIItem bui = prefab.GetComponent<BagUIItem>();
+                    BagUIItem bui = slot.GetComponent<BagUIItem>();
                     bui.type = p.Key;
                     bui.bagUI = this;
                     // A count of one shows no number; only stacks of two or more are labelled.
