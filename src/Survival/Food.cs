@@ -36,15 +36,15 @@ namespace Survival
                     {                        
                         // Squared XY distance, so no square root is taken; the thresholds below
                         // are squared radii and Z is ignored.
-                        float distance = (playerTForm.position.x - transform.position.x) * (playerTForm.position.x - transform.position.x) + (playerTForm.position.y - transform.position.y) * (playerTForm.position.y - transform.position.y);
+                        float sqrDistance = (playerTForm.position.x - transform.position.x) * (playerTForm.position.x - transform.position.x) + (playerTForm.position.y - transform.position.y) * (playerTForm.position.y - transform.position.y);
                         // Show below 1500 but hide only above 1600 (40*40), so a player at the
                         // edge does not make the model flicker on and off.
-                        if (distance < 1500 && seable == false)
+                        if (sqrDistance < 1500 && seable == false)
                         {
                             seable = true;
                             model.SetActive(true);
                         }
-                        else if (distance > 40 * 40 && seable == true)
+                        else if (sqrDistance > 40 * 40 && seable == true)
                         {
                             seable = false;
                             model.SetActive(false);
